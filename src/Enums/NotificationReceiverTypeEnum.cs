@@ -1,0 +1,10 @@
+namespace gardenor.abp.notification.Enums;
+
+/// <summary>
+/// Who receives a message.
+/// </summary>
+public enum NotificationReceiverTypeEnum
+{
+    User,
+    Role
+}

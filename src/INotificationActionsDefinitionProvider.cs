@@ -1,0 +1,6 @@
+namespace gardenor.abp.notification;
+
+public interface INotificationActionsDefinitionProvider
+{
+    void Define(INotificationActionDefinitionContext context);
+}

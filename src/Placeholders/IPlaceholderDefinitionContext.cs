@@ -1,0 +1,6 @@
+namespace gardenor.abp.notification.Placeholders;
+
+public interface IPlaceholderDefinitionContext
+{
+    PlaceholderDefinition AddPlaceholder(PlaceholderDefinition definition);
+}

@@ -1,0 +1,6 @@
+namespace gardenor.abp.notification.Placeholders;
+
+public interface IPlaceholderDefinitionProvider
+{
+    void Define(IPlaceholderDefinitionContext context);
+}

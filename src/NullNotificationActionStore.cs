@@ -11,6 +11,7 @@ namespace gardenor.abp.notification;
 /// TryRegister means a store registered elsewhere takes precedence over this one.
 /// </summary>
 [Dependency(TryRegister = true)]
+[ExposeServices(typeof(INotificationActionsStore))]
 public class NullNotificationActionStore : INotificationActionsStore, ISingletonDependency
 {
     public ILogger<NullNotificationActionStore> Logger { get; set; }

@@ -30,9 +30,8 @@ public class NotificationActionProvider : INotificationActionProvider, ITransien
         var actionDefinitions = (await StaticNotificationActionDefinitionStore.GetAllAsync()).Where(x => names.Contains(x.Name)).ToList();
         foreach (var actionDefinition in actionDefinitions)
         {
-            // Every matched action starts with an empty list. The constructor turns the null into
-            // an empty list, so this is not a null.
-            result.Add(actionDefinition.Name, new NotificationActionValue(actionDefinition.Name, null));
+            // Every matched action starts with no value, so the first provider that answers fills it.
+            result.Add(actionDefinition.Name, new NotificationActionValue { Name = actionDefinition.Name });
         }
 
         // The walk is reversed, so a provider registered later wins over one registered before it.

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using gardenor.abp.notification;
 using gardenor.abp.notification.Enums;
+using gardenor.abp.notification.Placeholders;
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp;
 using Volo.Abp.Modularity;
@@ -37,6 +38,11 @@ catch (AbpException exception)
     Console.WriteLine($"Order.Unknown value: {exception.Message}");
 }
 
+foreach (var group in await application.ServiceProvider.GetRequiredService<IStaticPlaceholderDefinitionStore>().GetAllAsync())
+{
+    Console.WriteLine($"Placeholder group {group.Name}: {string.Join(", ", group.Placeholders.Select(p => p.Name))}");
+}
+
 await application.ShutdownAsync();
 
 [DependsOn(typeof(NotificationModule))]
@@ -55,5 +61,14 @@ public class ExampleNotificationActionsDefinitionProvider : NotificationActionsD
                 new NotificationActionValues(NotificationTypeEnum.Sms, NotificationReceiverTypeEnum.Role, "A new order came in.")
             ]),
             new NotificationActionDefinition("Order.Shipped"));
+    }
+}
+
+public class ExamplePlaceholderDefinitionProvider : PlaceholderDefinitionProvider
+{
+    public override void Define(IPlaceholderDefinitionContext context)
+    {
+        context.AddPlaceholder(new PlaceholderDefinition("UserName"));
+        context.AddPlaceholder(new PlaceholderDefinition("OrderNumber"));
     }
 }

@@ -84,9 +84,13 @@ public class StaticNotificationActionDefinitionStore : IStaticNotificationAction
 
             if (definitionProvider != null)
             {
-                // TryAdd keeps the first group for an assembly. A second provider from the same
-                // assembly defines actions into a dictionary that is then dropped.
-                notifications.TryAdd(definitionProvider.GetType().Assembly.GetName().Name, actions);
+                // Providers from the same assembly share one group; a later definition with the
+                // same name replaces the earlier one.
+                var group = notifications.GetOrAdd(definitionProvider.GetType().Assembly.GetName().Name, () => new Dictionary<string, NotificationActionDefinition>());
+                foreach (var action in actions)
+                {
+                    group[action.Key] = action.Value;
+                }
             }
         }
 

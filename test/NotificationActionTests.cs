@@ -19,9 +19,10 @@ public class NotificationActionTests
         using var application = await StartAsync<TestModule>();
         var store = application.ServiceProvider.GetRequiredService<IStaticNotificationActionDefinitionStore>();
 
-        Assert.Equal(["Created", "Shipped", "Paid"], (await store.GetAllAsync()).Select(a => a.Name));
+        Assert.Equal(["Created", "Shipped", "Paid", "Refunded"], (await store.GetAllAsync()).Select(a => a.Name));
         Assert.Equal("default", (await store.GetAsync("Created")).DefaultValue.Single().Body);
         Assert.Equal(ModuleName, await store.GetModuleNameByActionAsync("Shipped"));
+        Assert.Equal(ModuleName, await store.GetModuleNameByActionAsync("Refunded"));
         Assert.Null(await store.GetOrNullAsync("Unknown"));
         var exception = await Assert.ThrowsAsync<AbpException>(() => store.GetAsync("Unknown"));
         Assert.Contains("Unknown", exception.Message);
@@ -129,6 +130,14 @@ public class TestActionsDefinitionProvider : NotificationActionsDefinitionProvid
             {
                 Providers = [DefaultNotificationActionValueProvider.ProviderName]
             });
+    }
+}
+
+public class SecondActionsDefinitionProvider : NotificationActionsDefinitionProvider
+{
+    public override void Define(INotificationActionDefinitionContext context)
+    {
+        context.Add(new NotificationActionDefinition("Refunded"));
     }
 }
 

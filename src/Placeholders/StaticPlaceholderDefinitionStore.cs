@@ -49,6 +49,8 @@ public class StaticPlaceholderDefinitionStore : IStaticPlaceholderDefinitionStor
                           .Select(p => scope.ServiceProvider.GetRequiredService(p) as IPlaceholderDefinitionProvider)
                           .ToList())
         {
+            // A provider whose assembly already has a group defines into that group again.
+            context.Group = groups.GetOrDefault(definitionProvider.GetType().Assembly.GetName().Name);
             var group = context.CreateGroup(definitionProvider.GetType().Assembly.GetName().Name);
             definitionProvider.Define(context);
             groups[group.Name] = group;

@@ -38,8 +38,6 @@ public class PlaceholderDefinitionContext : IPlaceholderDefinitionContext
             throw new ArgumentNullException(nameof(Group));
         }
 
-        definition = Group.AddPlaceholder(definition);
-
-        return definition;
+        return Group.AddPlaceholder(definition);
     }
 }

@@ -12,7 +12,7 @@ public class NotificationActionOptions
     public ITypeList<INotificationActionsDefinitionProvider> DefinitionProviders { get; }
 
     /// <summary>
-    /// No code shown here reads this set.
+    /// Nothing in this module reads this set.
     /// </summary>
     public HashSet<string> DeletedActions { get; }
     /// <summary>
